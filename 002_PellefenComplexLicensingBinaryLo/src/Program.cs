@@ -1,6 +1,7 @@
 namespace Pellefen.Complex.Licensing.BinaryLogger
 {
     using System;
+    using System.Linq;
 
     class Program
     {
@@ -22,7 +23,7 @@ namespace Pellefen.Complex.Licensing.BinaryLogger
 
             BinaryLogger binaryLogger = new BinaryLogger();
             // Round-trip check. It throws if the layout breaks. The result is unused.
-            Record.FromByteArray(rec.ToByteArray());
+            Record.FromByteArray(rec.ToByteArray().Skip(4).ToArray());
 
             // Each run appends three more entries, of 61 bytes each for this record.
             binaryLogger.Write(rec);
