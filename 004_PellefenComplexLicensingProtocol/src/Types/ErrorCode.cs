@@ -13,6 +13,14 @@ namespace Pellefen.Complex.Licensing.Protocol.Types
         TooManyDifferences,
         TooManyRestores,
         Blocked,
-        TooManyRollbacks
+        TooManyRollbacks,
+        UnknownErrorCode,
+        Maintenance,
+        WrongActivationKey,
+        WrongUsernameOrPassword,
+        LicenseNumberNotFound,
+        LicenseAlreadyRegistered,
+        Success = Ok,
+        UserNotFound = UsernameNotFound
     }
 }
