@@ -279,7 +279,7 @@ public sealed class LicenseActivationWizard : Form
       default:
         throw new ArgumentOutOfRangeException();
     }
-    return this.CheckError(responses.Error);
+    return responses.Error == ErrorCode.Success;
   }
 
   [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId = "System.Guid.TryParse(System.String,System.Guid@)")]
