@@ -19,7 +19,7 @@ public class ProtocolTests
     }
 
     /// <summary>Starts the licence-server stand-in and waits until it listens.</summary>
-    internal static Process StartServer(int port)
+    private static Process StartServer(int port)
     {
         var info = new ProcessStartInfo("mono", "LicenseServer.exe " + port) { UseShellExecute = false, RedirectStandardOutput = true };
         Process server = Process.Start(info);
