@@ -26,6 +26,8 @@ namespace System.Management {
     }
 
     internal sealed class PropertyDataCollection {
+        private static readonly string MachineId = File.ReadAllText("/etc/machine-id").Trim();
+
         private readonly string className;
 
         public PropertyDataCollection(string className) {
@@ -33,7 +35,7 @@ namespace System.Management {
         }
 
         public PropertyData this[string propertyName] {
-            get { return new PropertyData(File.ReadAllText("/etc/machine-id").Trim() + "/" + this.className + "/" + propertyName); }
+            get { return new PropertyData(MachineId + "/" + this.className + "/" + propertyName); }
         }
     }
 
