@@ -32,6 +32,29 @@ public class EventLogUtilTests
     }
 
     [Fact]
+    public void FirstWriteToAMissingLogIsKept()
+    {
+        var log = new EventLogLicense();
+        if (log.IsLicenseLogExist())
+            log.RemoveEventLog();
+        log.AddRollbackLicense("rollback");
+        Assert.Equal("rollback", log.GetRollbackInfo().Message);
+        log.RemoveEventLog();
+
+        var manager = new EventLogManager();
+        if (EventLog.Exists("Pellefen Complex"))
+            EventLog.Delete("Pellefen Complex");
+        Assert.True(manager.Write("detailed", EventLogEntryType.Information, 2, 2));
+        Assert.Equal("detailed", manager.Read(false, 2, 2).Message);
+        Assert.Null(manager.Read(true, 3, 2));
+        Assert.Null(manager.Read(false, 3, 2));
+        EventLog.Delete("Pellefen Complex");
+        manager.Write("plain");
+        Assert.Equal("plain", manager.Read(true).Message);
+        EventLog.Delete("Pellefen Complex");
+    }
+
+    [Fact]
     public void ProgramDeletesTheLicenseLog()
     {
         var log = new EventLogLicense();

@@ -22,13 +22,13 @@ internal sealed class EventLogWriter
 
     public void WriteMessage(string message)
     {
-        if (!EnsureEventLog())
+        if (EnsureEventLog() || EventLog.Exists(StringDecryptor.Decrypt(-1415560833)))
             using (EventLog eventLog = new EventLog(StringDecryptor.Decrypt(-1415560833), Environment.MachineName, StringDecryptor.Decrypt(-1415560860))) { eventLog.WriteEntry(message); }
     }
 
     public bool WriteEntry(string message, EventLogEntryType entryType, int eventId, short category)
     {
-        if (!EnsureEventLog())
+        if (EnsureEventLog() || EventLog.Exists(StringDecryptor.Decrypt(-1415560833)))
             using (EventLog eventLog = new EventLog(StringDecryptor.Decrypt(-1415560833), Environment.MachineName, StringDecryptor.Decrypt(-1415560860))) { eventLog.WriteEntry(message, entryType, eventId, category); return true; }
 
         return false;

@@ -44,7 +44,7 @@ namespace Pellefen.Complex.Licensing.EventLogUtil
         /// <param name="message">The message you want to write in EventLog</param>
         public void Write(string message)
         {
-            if (!Create()) // Check if Event Log exist
+            if (Create() || EventLog.Exists(LOGNAME)) // Create the Event Log when missing, then check it exists
             {
                 using (EventLog eventLog = new EventLog(LOGNAME, Environment.MachineName, SOURCE))
                 {
@@ -62,7 +62,7 @@ namespace Pellefen.Complex.Licensing.EventLogUtil
         /// <param name="category">Category of the message</param>
         public bool Write(string message, EventLogEntryType eventType, int eventID, short category)
         {
-            if (!Create()) // Check if Event Log exist
+            if (Create() || EventLog.Exists(LOGNAME)) // Create the Event Log when missing, then check it exists
             {
                 using (EventLog eventLog = new EventLog(LOGNAME, Environment.MachineName, SOURCE))
                 {
@@ -140,19 +140,18 @@ namespace Pellefen.Complex.Licensing.EventLogUtil
 
                 if (direction) // Read first event entry
                 {
-                    // First throws InvalidOperationException when no entry has both this
-                    // InstanceId and CategoryNumber.
+                    // FirstOrDefault gives null when no entry has both this InstanceId and
+                    // CategoryNumber.
                     return (from e in logEntries
                             where e.InstanceId == eventID && e.CategoryNumber == category // Specify requirements
-                            select e).First();
+                            select e).FirstOrDefault();
                 }
                 else // Read last event entry
                 {
-                    // Last throws the same way when no entry matches, so only an empty log yields
-                    // null.
+                    // LastOrDefault gives null the same way when no entry matches.
                     return (from e in logEntries
                             where e.InstanceId == eventID && e.CategoryNumber == category // Specify requirements
-                            select e).Last();
+                            select e).LastOrDefault();
                 }
             }
         }
