@@ -136,11 +136,11 @@ public sealed class LicenseActivationWizard : Form
   private ProtocolListener InitProtocolListener()
   {
     IniFile iniFile = new IniFile(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Out.ini"));
-    string str = iniFile.ReadString("Server", "IP", "127.0.0.1");
+    string server = iniFile.ReadString("Server", "IP", "127.0.0.1");
     int port = iniFile.ReadInteger("Server", "Port", 12345);
     return new ProtocolListener()
     {
-      Server = str,
+      Server = server,
       Port = port,
       UserName = this.txtUserName.Text,
       Password = this.txtPassword.Text
@@ -417,17 +417,17 @@ public sealed class LicenseActivationWizard : Form
     return await Task.Run<bool>(new Func<bool>(this.ValidateLicenseWithActivationKey));
   }
 
-  private void IAmNotARobot_KeyUp(object sender, KeyEventArgs e)
+  private void TxtLicensePart_KeyUp(object sender, KeyEventArgs e)
   {
     if (e.KeyData != (Keys.V | Keys.Control))
       return;
-    string str = Clipboard.GetText().Replace("-", string.Empty);
-    if (!Guid.TryParse(str, out Guid _) || str.Length != 32)
+    string licenseNumber = Clipboard.GetText().Replace("-", string.Empty);
+    if (!Guid.TryParse(licenseNumber, out Guid _) || licenseNumber.Length != 32)
       return;
-    this.txtLicensePart1.Text = str.Substring(0, 8);
-    this.txtLicensePart2.Text = str.Substring(8, 8);
-    this.txtLicensePart3.Text = str.Substring(16, 8);
-    this.txtLicensePart4.Text = str.Substring(24, 8);
+    this.txtLicensePart1.Text = licenseNumber.Substring(0, 8);
+    this.txtLicensePart2.Text = licenseNumber.Substring(8, 8);
+    this.txtLicensePart3.Text = licenseNumber.Substring(16, 8);
+    this.txtLicensePart4.Text = licenseNumber.Substring(24, 8);
   }
 
   private bool IfActionCanByAccepted(Guid randomValue)
@@ -440,12 +440,12 @@ public sealed class LicenseActivationWizard : Form
     return lastEvent.EventID == 3 && randomValue1 == randomValue && entityLicenseNumber.RandomKey == randomValue;
   }
 
-  private void WizardControl1_FinishClick(object sender, CancelEventArgs e)
+  private void WizardControl_FinishClick(object sender, CancelEventArgs e)
   {
     this.Close();
   }
 
-  private void WizardControl1_CancelClick(object sender, CancelEventArgs e)
+  private void WizardControl_CancelClick(object sender, CancelEventArgs e)
   {
     e.Cancel = MessageBox.Show("Are you sure to quit activation process?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes;
     if (!e.Cancel)
@@ -469,11 +469,11 @@ public sealed class LicenseActivationWizard : Form
       this.txtUserName.Text = licenseEntity.Username;
       if (this.GetLicenseAction() != LicenseAction.Activation)
       {
-        string str = licenseEntity.ToActivationKey().Replace("-", string.Empty);
-        this.txtLicensePart1.Text = str.Substring(0, 8);
-        this.txtLicensePart2.Text = str.Substring(8, 8);
-        this.txtLicensePart3.Text = str.Substring(16, 8);
-        this.txtLicensePart4.Text = str.Substring(24, 8);
+        string licenseNumber = licenseEntity.ToActivationKey().Replace("-", string.Empty);
+        this.txtLicensePart1.Text = licenseNumber.Substring(0, 8);
+        this.txtLicensePart2.Text = licenseNumber.Substring(8, 8);
+        this.txtLicensePart3.Text = licenseNumber.Substring(16, 8);
+        this.txtLicensePart4.Text = licenseNumber.Substring(24, 8);
         this.txtLicensePart1.ReadOnly = true;
         this.txtLicensePart2.ReadOnly = true;
         this.txtLicensePart3.ReadOnly = true;
@@ -509,7 +509,7 @@ public sealed class LicenseActivationWizard : Form
     return true;
   }
 
-  private async void WizardControl1_NextClick(object sender, WizardCommandButtonClickEventArgs e)
+  private async void WizardControl_NextClick(object sender, WizardCommandButtonClickEventArgs e)
   {
     e.Handled = true;
     switch (this.PageId())
@@ -589,7 +589,7 @@ public sealed class LicenseActivationWizard : Form
     }
   }
 
-  private void WizardControl1_PrevClick(object sender, WizardCommandButtonClickEventArgs e)
+  private void WizardControl_PrevClick(object sender, WizardCommandButtonClickEventArgs e)
   {
     e.Handled = true;
     switch (this.PageId())
@@ -624,7 +624,7 @@ public sealed class LicenseActivationWizard : Form
       this.errorProvider.SetError(this.txtUserName, string.Empty);
   }
 
-  private void IAmNotARobot_Validating(object sender, CancelEventArgs e)
+  private void TxtLicensePart1_Validating(object sender, CancelEventArgs e)
   {
     if (!Validator.ValidRequiredToFill(this.txtLicensePart1.Text, out string errorMessage))
       this.errorProvider.SetError(this.txtLicensePart1, errorMessage);
@@ -632,7 +632,7 @@ public sealed class LicenseActivationWizard : Form
       this.errorProvider.SetError(this.txtLicensePart1, string.Empty);
   }
 
-  private void IAmNotARobot_Validating_1(object sender, CancelEventArgs e)
+  private void TxtLicensePart2_Validating(object sender, CancelEventArgs e)
   {
     if (!Validator.ValidRequiredToFill(this.txtLicensePart2.Text, out string errorMessage))
       this.errorProvider.SetError(this.txtLicensePart2, errorMessage);
@@ -640,7 +640,7 @@ public sealed class LicenseActivationWizard : Form
       this.errorProvider.SetError(this.txtLicensePart2, string.Empty);
   }
 
-  private void IAmNotARobot_Validating_2(object sender, CancelEventArgs e)
+  private void TxtLicensePart3_Validating(object sender, CancelEventArgs e)
   {
     if (!Validator.ValidRequiredToFill(this.txtLicensePart3.Text, out string errorMessage))
       this.errorProvider.SetError(this.txtLicensePart3, errorMessage);
@@ -648,7 +648,7 @@ public sealed class LicenseActivationWizard : Form
       this.errorProvider.SetError(this.txtLicensePart3, string.Empty);
   }
 
-  private void IAmNotARobot_Validating_3(object sender, CancelEventArgs e)
+  private void TxtLicensePart4_Validating(object sender, CancelEventArgs e)
   {
     if (!Validator.ValidRequiredToFill(this.txtLicensePart4.Text, out string errorMessage))
       this.errorProvider.SetError(this.txtLicensePart4, errorMessage);
@@ -752,10 +752,10 @@ public sealed class LicenseActivationWizard : Form
     this.wizardControl.PreviousText = TextResources.dl(-2095344537);
     this.wizardControl.Size = new Size(800, 453);
     this.wizardControl.Text = TextResources.dl(-2095344616);
-    this.wizardControl.CancelClick += new CancelEventHandler(this.WizardControl1_CancelClick);
-    this.wizardControl.FinishClick += new CancelEventHandler(this.WizardControl1_FinishClick);
-    this.wizardControl.NextClick += new WizardCommandButtonClickEventHandler(this.WizardControl1_NextClick);
-    this.wizardControl.PrevClick += new WizardCommandButtonClickEventHandler(this.WizardControl1_PrevClick);
+    this.wizardControl.CancelClick += new CancelEventHandler(this.WizardControl_CancelClick);
+    this.wizardControl.FinishClick += new CancelEventHandler(this.WizardControl_FinishClick);
+    this.wizardControl.NextClick += new WizardCommandButtonClickEventHandler(this.WizardControl_NextClick);
+    this.wizardControl.PrevClick += new WizardCommandButtonClickEventHandler(this.WizardControl_PrevClick);
     // welcomeWizardPage
     this.welcomeWizardPage.IntroductionText = TextResources.dl(-2095346721);
     this.welcomeWizardPage.Name = TextResources.dl(-2095347068);
@@ -910,8 +910,8 @@ public sealed class LicenseActivationWizard : Form
     this.txtLicensePart4.Properties.MaxLength = 8;
     this.txtLicensePart4.Size = new Size(90, 20);
     this.txtLicensePart4.TabIndex = 16;
-    this.txtLicensePart4.KeyUp += new KeyEventHandler(this.IAmNotARobot_KeyUp);
-    this.txtLicensePart4.Validating += new CancelEventHandler(this.IAmNotARobot_Validating_3);
+    this.txtLicensePart4.KeyUp += new KeyEventHandler(this.TxtLicensePart_KeyUp);
+    this.txtLicensePart4.Validating += new CancelEventHandler(this.TxtLicensePart4_Validating);
     // txtLicensePart3
     this.txtLicensePart3.Location = new Point(444, 144);
     this.txtLicensePart3.Name = TextResources.dl(-2095349247);
@@ -919,8 +919,8 @@ public sealed class LicenseActivationWizard : Form
     this.txtLicensePart3.Properties.MaxLength = 8;
     this.txtLicensePart3.Size = new Size(90, 20);
     this.txtLicensePart3.TabIndex = 15;
-    this.txtLicensePart3.KeyUp += new KeyEventHandler(this.IAmNotARobot_KeyUp);
-    this.txtLicensePart3.Validating += new CancelEventHandler(this.IAmNotARobot_Validating_2);
+    this.txtLicensePart3.KeyUp += new KeyEventHandler(this.TxtLicensePart_KeyUp);
+    this.txtLicensePart3.Validating += new CancelEventHandler(this.TxtLicensePart3_Validating);
     // txtLicensePart2
     this.txtLicensePart2.Location = new Point(338, 144);
     this.txtLicensePart2.Name = TextResources.dl(-2095349197);
@@ -928,8 +928,8 @@ public sealed class LicenseActivationWizard : Form
     this.txtLicensePart2.Properties.MaxLength = 8;
     this.txtLicensePart2.Size = new Size(90, 20);
     this.txtLicensePart2.TabIndex = 14;
-    this.txtLicensePart2.KeyUp += new KeyEventHandler(this.IAmNotARobot_KeyUp);
-    this.txtLicensePart2.Validating += new CancelEventHandler(this.IAmNotARobot_Validating_1);
+    this.txtLicensePart2.KeyUp += new KeyEventHandler(this.TxtLicensePart_KeyUp);
+    this.txtLicensePart2.Validating += new CancelEventHandler(this.TxtLicensePart2_Validating);
     // txtLicensePart1
     this.txtLicensePart1.EditValue = string.Empty;
     this.txtLicensePart1.Location = new Point(232, 144);
@@ -938,8 +938,8 @@ public sealed class LicenseActivationWizard : Form
     this.txtLicensePart1.Properties.MaxLength = 8;
     this.txtLicensePart1.Size = new Size(90, 20);
     this.txtLicensePart1.TabIndex = 13;
-    this.txtLicensePart1.KeyUp += new KeyEventHandler(this.IAmNotARobot_KeyUp);
-    this.txtLicensePart1.Validating += new CancelEventHandler(this.IAmNotARobot_Validating);
+    this.txtLicensePart1.KeyUp += new KeyEventHandler(this.TxtLicensePart_KeyUp);
+    this.txtLicensePart1.Validating += new CancelEventHandler(this.TxtLicensePart1_Validating);
     // lblUserName
     this.lblUserName.Location = new Point(89, 108);
     this.lblUserName.Name = TextResources.dl(-2095349201);
