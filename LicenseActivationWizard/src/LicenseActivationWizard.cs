@@ -110,27 +110,25 @@ public sealed class LicenseActivationWizard : Form
 
   private bool CheckServerStatus(ProtocolListener protocol)
   {
-    bool flag;
     try
     {
       protocol.Connect();
-      flag = protocol.ConnectionState == ProtocolListener.ConnectedState.Connected;
+      return protocol.ConnectionState == ProtocolListener.ConnectedState.Connected;
     }
     catch
     {
-      flag = false;
+      return false;
     }
-    return flag;
   }
 
   private void FormError(string message)
   {
-    int num = (int) MessageBox.Show(message, TextResources.dl(-2095342252), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+    MessageBox.Show(message, TextResources.dl(-2095342252), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
   }
 
   private void FormFatalError(string message)
   {
-    int num = (int) MessageBox.Show(message, "Usage warning", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+    MessageBox.Show(message, "Usage warning", MessageBoxButtons.OK, MessageBoxIcon.Hand);
   }
 
   private ProtocolListener InitProtocolListener()

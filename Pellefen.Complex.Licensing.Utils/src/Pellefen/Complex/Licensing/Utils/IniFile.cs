@@ -40,8 +40,7 @@ namespace Pellefen.Complex.Licensing.Utils {
         }
 
         public string ReadString(string section, string key) {
-            var value = ReadValue(section, key);
-            return value;
+            return ReadValue(section, key);
         }
 
         public string ReadString(string section, string key, string defaultValue) {
@@ -56,8 +55,7 @@ namespace Pellefen.Complex.Licensing.Utils {
         }
 
         public int ReadInteger(string section, string key) {
-            var value = int.Parse(ReadValue(section, key));
-            return value;
+            return int.Parse(ReadValue(section, key));
         }
 
         public int ReadInteger(string section, string key, int defaultValue) {
@@ -69,8 +67,7 @@ namespace Pellefen.Complex.Licensing.Utils {
         }
 
         public float ReadFloat(string section, string key) {
-            var value = float.Parse(ReadValue(section, key));
-            return value;
+            return float.Parse(ReadValue(section, key));
         }
 
         public float ReadFloat(string section, string key, float defaultValue) {
@@ -82,8 +79,7 @@ namespace Pellefen.Complex.Licensing.Utils {
         }
 
         public bool ReadBoolean(string section, string key) {
-            var value = bool.Parse(ReadValue(section, key));
-            return value;
+            return bool.Parse(ReadValue(section, key));
         }
 
         public bool ReadBoolean(string section, string key, bool defaultValue) {
