@@ -26,11 +26,11 @@ namespace Pellefen.Complex.Licensing.Utils {
             return collection.Where(x => FilterByPropertyValue(x, propertyInfo, filter, Comparer));
         }
 
-        private static bool FilterByPropertyValue<T>(T obj, PropertyInfo value, string filter,
+        private static bool FilterByPropertyValue<T>(T obj, PropertyInfo propertyInfo, string filter,
             Func<object, object, bool> Comparer) {
-            var v = value.GetValue(obj, null);
-            return v != null
-                   && Comparer(v, filter);
+            var propertyValue = propertyInfo.GetValue(obj, null);
+            return propertyValue != null
+                   && Comparer(propertyValue, filter);
         }
     }
 }
